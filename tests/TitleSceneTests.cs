@@ -1,0 +1,126 @@
+using System;
+using System.IO;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// The engine stand-in keeps the scene in static state.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// The share panels and the snap list in the title scene as the example builds it, a new scene for each test, with
+/// what the stand-ins log read back.
+/// </summary>
+public class TitleSceneTests {
+
+	private readonly TitleScene scene = new TitleScene();
+	private readonly StringWriter log = new StringWriter();
+
+	public TitleSceneTests()
+	{
+		Console.SetOut(log);
+		scene.Run(3, () => false);
+	}
+
+	private void AssertClosedOnTitle(string panel)
+	{
+		Assert.False(scene.PanelNamed(panel).enabled);
+		Assert.Equal("TitleScreen", scene.menu.currentScreen.name);
+		Assert.True(scene.menu.currentScreen.activeSelf);
+		Assert.False(scene.game.IsSocialDialogOpen);
+	}
+
+	private int Count(string pattern)
+	{
+		return Regex.Matches(log.ToString(), pattern).Count;
+	}
+
+	[Theory]
+	[InlineData("facebook", "Soomla FACEBOOK UPDATE_STORY: Puppies are nature's remedy")]
+	[InlineData("google", "Soomla GOOGLE UPDATE_STORY: Rescue Birds from cages")]
+	public void Panel_signs_in_posts_a_story_and_closes(string panel, string story)
+	{
+		scene.Open(panel);
+		Assert.Contains(story, log.ToString());
+		AssertClosedOnTitle(panel);
+	}
+
+	[Fact]
+	public void Old_panel_signs_in_posts_its_feed_and_closes()
+	{
+		scene.Open("facebook-old");
+		Assert.Contains("Facebook feed:  | https://play.google.com/store/apps/details?id=com.example.abcd4kids", log.ToString());
+		AssertClosedOnTitle("facebook-old");
+	}
+
+	[Theory]
+	[InlineData("facebook")]
+	public void Offline_shows_its_message_and_closes_after_two_seconds(string panel)
+	{
+		Application.internetReachability = NetworkReachability.NotReachable;
+		Behaviour script = scene.PanelNamed(panel);
+		script.enabled = true;
+		Assert.Equal("No Internet Available", scene.menu.messagePanel.GetComponent<Text>().text);
+		scene.Run((int)(1.9f / Time.deltaTime), () => false);
+		Assert.True(script.enabled);
+		Assert.True(scene.menu.messagePanel.activeSelf);
+		scene.Run(5, () => !script.enabled);
+		AssertClosedOnTitle(panel);
+		Assert.Equal(0, Count("Soomla [A-Z]+ |Facebook feed"));
+	}
+
+	[Theory]
+	[InlineData("facebook")]
+	[InlineData("google")]
+	[InlineData("facebook-old")]
+	public void Cancelled_sign_in_closes_the_panel_without_posting(string panel)
+	{
+		Engine.signIn = SignIn.Cancel;
+		scene.Open(panel);
+		AssertClosedOnTitle(panel);
+		Assert.Equal(0, Count("Soomla [A-Z]+ |Facebook feed"));
+	}
+
+	[Theory]
+	[InlineData("facebook")]
+	[InlineData("facebook-old")]
+	public void Escape_while_the_sign_in_dialog_waits_closes_the_panel(string panel)
+	{
+		Engine.signIn = SignIn.Wait;
+		scene.PanelNamed(panel).enabled = true;
+		scene.Run(10, () => false);
+		Assert.True(scene.PanelNamed(panel).enabled);
+		Input.Press(KeyCode.Escape);
+		scene.Run(1, () => false);
+		AssertClosedOnTitle(panel);
+	}
+
+	[Fact]
+	public void Snap_list_snaps_forward_and_back_to_the_item_it_centres()
+	{
+		Assert.False(scene.snap.leftArrow.activeSelf);
+		scene.Drag(0.3f);
+		Assert.Equal(0.5f, scene.list.horizontalNormalizedPosition, 4);
+		Assert.Equal(2, scene.game.CURR_ITEM_INDEX);
+		Assert.Equal("Picture3", scene.game.CURR_OBJECT.name);
+		Assert.True(scene.snap.leftArrow.activeSelf);
+		scene.Drag(0.45f);
+		Assert.Equal(0.25f, scene.list.horizontalNormalizedPosition, 4);
+		Assert.Equal(1, scene.game.CURR_ITEM_INDEX);
+		scene.Drag(0.9f);
+		Assert.Equal(4, scene.game.CURR_ITEM_INDEX);
+		Assert.False(scene.snap.rightArrow.activeSelf);
+	}
+
+	[Fact]
+	public void Ad_shows_only_when_the_centred_item_changes()
+	{
+		scene.Drag(0f);
+		Assert.Equal(0, Count("AdMob interstitial"));
+		scene.Drag(0.1f);
+		scene.Drag(0.25f);
+		Assert.Equal(1, scene.game.CURR_ITEM_INDEX);
+		Assert.Equal(1, Count("AdMob interstitial"));
+	}
+}
