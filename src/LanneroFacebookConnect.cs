@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.UI;
 using Soomla.Profile;
 
 public class LanneroFacebookConnect : MonoBehaviour {
@@ -40,6 +41,7 @@ public class LanneroFacebookConnect : MonoBehaviour {
 
 			displayStatusWindowFlag = true;
 			displayLoginWindowFlag = true;
+			startTime = 0;
 		}
 		else
 		{
@@ -209,5 +211,7 @@ public class LanneroFacebookConnect : MonoBehaviour {
 
 	void UploadImage()
 	{
+		GameObject picture = GameManager.Instance.CURR_OBJECT;
+		SoomlaProfile.UploadImage(Provider.FACEBOOK, picture.GetComponent<Image>().sprite.texture, picture.name + ".png", "Message it", "", null);
 	}
 }

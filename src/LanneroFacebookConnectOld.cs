@@ -117,6 +117,8 @@ public class LanneroFacebookConnectOld : MonoBehaviour {
 	
 	public void OnEnable()
 	{
+		titleMenuManager = FindObjectOfType(typeof(TitleMenuManager)) as TitleMenuManager;
+
 		GameManager.Instance.IsSocialDialogOpen = true;
 		
 		if(titleMenuManager != null) 
@@ -134,6 +136,7 @@ public class LanneroFacebookConnectOld : MonoBehaviour {
 			//enabling login and update panel save screen.
 			displayStatusWindowFlag = true;
 			displayLoginWindowFlag = true;
+			startTime = 0;
 		}
 		else
 		{

@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.UI;
 using Soomla;
 using Soomla.Profile;
 
@@ -31,6 +32,7 @@ public class LanneroGooglePlusConnect : MonoBehaviour {
 
 			displayStatusWindowFlag = true;
 			displayLoginWindowFlag = true;
+			startTime = 0;
 		}
 		else
 		{
@@ -199,5 +201,7 @@ public class LanneroGooglePlusConnect : MonoBehaviour {
 	
 	void UploadImage()
 	{
+		GameObject picture = GameManager.Instance.CURR_OBJECT;
+		SoomlaProfile.UploadImage(Provider.GOOGLE, picture.GetComponent<Image>().sprite.texture, picture.name + ".png", "Message it", "", null);
 	}
 }

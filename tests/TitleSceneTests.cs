@@ -52,10 +52,13 @@ public class TitleSceneTests {
 		scene.Open("facebook-old");
 		Assert.Contains("Facebook feed:  | https://play.google.com/store/apps/details?id=com.example.abcd4kids", log.ToString());
 		AssertClosedOnTitle("facebook-old");
+		Assert.Equal("Loading Facebook...", scene.menu.messagePanel.GetComponent<Text>().text);
+		Assert.False(scene.menu.messagePanel.activeSelf);
 	}
 
 	[Theory]
 	[InlineData("facebook")]
+	[InlineData("facebook-old")]
 	public void Offline_shows_its_message_and_closes_after_two_seconds(string panel)
 	{
 		Application.internetReachability = NetworkReachability.NotReachable;
@@ -68,6 +71,20 @@ public class TitleSceneTests {
 		scene.Run(5, () => !script.enabled);
 		AssertClosedOnTitle(panel);
 		Assert.Equal(0, Count("Soomla [A-Z]+ |Facebook feed"));
+	}
+
+	[Theory]
+	[InlineData("facebook", "Soomla FACEBOOK UPDATE_STORY")]
+	[InlineData("google", "Soomla GOOGLE UPDATE_STORY")]
+	[InlineData("facebook-old", "Facebook feed")]
+	public void After_an_offline_try_the_next_online_try_signs_in_and_posts(string panel, string posted)
+	{
+		Application.internetReachability = NetworkReachability.NotReachable;
+		scene.Open(panel);
+		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+		scene.Open(panel);
+		Assert.Contains(posted, log.ToString());
+		AssertClosedOnTitle(panel);
 	}
 
 	[Theory]
@@ -93,6 +110,18 @@ public class TitleSceneTests {
 		Assert.True(scene.PanelNamed(panel).enabled);
 		Input.Press(KeyCode.Escape);
 		scene.Run(1, () => false);
+		AssertClosedOnTitle(panel);
+	}
+
+	[Theory]
+	[InlineData("facebook", "Soomla FACEBOOK UPLOAD_IMAGE: Picture3 texture | Picture3.png | Message it")]
+	[InlineData("google", "Soomla GOOGLE UPLOAD_IMAGE: Picture3 texture | Picture3.png | Message it")]
+	public void Upload_image_posts_the_picture_centred_in_the_list(string panel, string posted)
+	{
+		scene.Drag(0.3f);
+		scene.game.FACEBOOK_ACTION_STATE = FACEBOOK_ACTION_FSM.UPLOAD_IMAGE;
+		scene.Open(panel);
+		Assert.Contains(posted, log.ToString());
 		AssertClosedOnTitle(panel);
 	}
 
