@@ -49,6 +49,7 @@ public class LanneroFacebookConnect : MonoBehaviour {
 			{
 				titleMenuManager.LoadMessagePanel("No Internet Available");
 			}
+			displayLoginWindowFlag = false;
 			startTime = Time.time;
 		}
 	}
@@ -71,6 +72,7 @@ public class LanneroFacebookConnect : MonoBehaviour {
 	
 	void OnLoginFailed(Provider provider, string errorMsg, string message)
 	{
+		this.enabled = false;
 	}
 
 	void OnLogoutFinished(Provider provider)

@@ -37,6 +37,7 @@ public class LanneroGooglePlusConnect : MonoBehaviour {
 		else
 		{
 			// Offline, nothing is hooked and only the timeout in Update closes the component.
+			displayLoginWindowFlag = false;
 			startTime = Time.time;
 		}
 	}

@@ -1,7 +1,7 @@
 // Stand-in for the Soomla Profile SDK (Soomla, Soomla.Profile), a sign-in and social service: not the SDK, only the
-// members the share panels call. Login signs a stand-in user in as the device's user answers (Engine.signIn); each
-// social action logs the provider and what it would post. Every answer comes as an event on a later frame, as the
-// SDK's answers come back from the device.
+// members the share panels call. Login logs the sign-in asked for and signs a stand-in user in as the device's user
+// answers (Engine.signIn); each social action logs the provider and what it would post. Every answer comes as an
+// event on a later frame, as the SDK's answers come back from the device.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -56,6 +56,7 @@ namespace Soomla.Profile
 
 		public static void Login(Provider provider)
 		{
+			Debug.Log("Soomla sign-in to " + provider);
 			Engine.Later(() =>
 			{
 				switch (Engine.SignInAnswer)

@@ -57,20 +57,21 @@ public class TitleSceneTests {
 	}
 
 	[Theory]
-	[InlineData("facebook")]
-	[InlineData("facebook-old")]
-	public void Offline_shows_its_message_and_closes_after_two_seconds(string panel)
+	[InlineData("facebook", "No Internet Available")]
+	[InlineData("google", null)]
+	[InlineData("facebook-old", "No Internet Available")]
+	public void Offline_shows_its_message_asks_for_no_sign_in_and_closes_after_two_seconds(string panel, string message)
 	{
 		Application.internetReachability = NetworkReachability.NotReachable;
 		Behaviour script = scene.PanelNamed(panel);
 		script.enabled = true;
-		Assert.Equal("No Internet Available", scene.menu.messagePanel.GetComponent<Text>().text);
+		Assert.Equal(message, scene.menu.messagePanel.GetComponent<Text>().text);
 		scene.Run((int)(1.9f / Time.deltaTime), () => false);
 		Assert.True(script.enabled);
-		Assert.True(scene.menu.messagePanel.activeSelf);
+		Assert.Equal(message != null, scene.menu.messagePanel.activeSelf);
 		scene.Run(5, () => !script.enabled);
 		AssertClosedOnTitle(panel);
-		Assert.Equal(0, Count("Soomla [A-Z]+ |Facebook feed"));
+		Assert.Equal(0, Count("Soomla |Facebook feed"));
 	}
 
 	[Theory]
@@ -88,12 +89,15 @@ public class TitleSceneTests {
 	}
 
 	[Theory]
-	[InlineData("facebook")]
-	[InlineData("google")]
-	[InlineData("facebook-old")]
-	public void Cancelled_sign_in_closes_the_panel_without_posting(string panel)
+	[InlineData("facebook", SignIn.Cancel)]
+	[InlineData("google", SignIn.Cancel)]
+	[InlineData("facebook-old", SignIn.Cancel)]
+	[InlineData("facebook", SignIn.Fail)]
+	[InlineData("google", SignIn.Fail)]
+	[InlineData("facebook-old", SignIn.Fail)]
+	public void Cancelled_or_failed_sign_in_closes_the_panel_without_posting(string panel, SignIn answer)
 	{
-		Engine.signIn = SignIn.Cancel;
+		Engine.signIn = answer;
 		scene.Open(panel);
 		AssertClosedOnTitle(panel);
 		Assert.Equal(0, Count("Soomla [A-Z]+ |Facebook feed"));
