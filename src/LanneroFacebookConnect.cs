@@ -123,7 +123,7 @@ public class LanneroFacebookConnect : MonoBehaviour {
 
 		// startTime is set only when offline, so the timeout closes only the "No Internet"
 		// message, after two seconds.
-		if (startTime > 0 && (Time.time - (startTime)) > timeout)
+		if (startTime > 0 && (Time.time - startTime) > timeout)
 		{
 			this.enabled = false;
 		}

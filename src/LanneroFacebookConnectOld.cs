@@ -162,7 +162,7 @@ public class LanneroFacebookConnectOld : MonoBehaviour {
 	{
 		
 		// Only the offline path sets startTime, so only it times out after two seconds.
-		if (startTime > 0 && (Time.time - (startTime)) > timeout)
+		if (startTime > 0 && (Time.time - startTime) > timeout)
 		{
 			this.enabled = false;
 		}

@@ -113,7 +113,7 @@ public class LanneroGooglePlusConnect : MonoBehaviour {
 	/// </summary>
 	private void Update() {
 
-		if (startTime > 0 && (Time.time - (startTime)) > timeout)
+		if (startTime > 0 && (Time.time - startTime) > timeout)
 		{
 			this.enabled = false;
 		}
