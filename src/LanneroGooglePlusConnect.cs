@@ -141,7 +141,7 @@ public class LanneroGooglePlusConnect : MonoBehaviour {
 			}
 			case FACEBOOK_ACTION_FSM.LIKE_PAGE:
 			{
-				LikeFacebookPage();
+				LikeGooglePlusPage();
 				break;
 			}
 			case FACEBOOK_ACTION_FSM.INVITE:
@@ -151,7 +151,7 @@ public class LanneroGooglePlusConnect : MonoBehaviour {
 			}
 			case FACEBOOK_ACTION_FSM.UPDATE_SCREENSHOT:
 			{
-				UploadCurrentScreenShotOnFacebook();
+				UploadCurrentScreenShotOnGooglePlus();
 				break;
 			}
 			case FACEBOOK_ACTION_FSM.UPLOAD_IMAGE:
@@ -185,7 +185,7 @@ public class LanneroGooglePlusConnect : MonoBehaviour {
 		SoomlaProfile.UpdateStatus(Provider.GOOGLE, "My New Status", "", null, false);
 	}
 	
-	void LikeFacebookPage()
+	void LikeGooglePlusPage()
 	{
 		SoomlaProfile.Like(Provider.GOOGLE, "examplestudio.page"); // working page name
 	}
@@ -195,7 +195,7 @@ public class LanneroGooglePlusConnect : MonoBehaviour {
 		SoomlaProfile.Invite (Provider.GOOGLE, "Welcome to Example Studio", null, "", null);
 	}
 	
-	void UploadCurrentScreenShotOnFacebook()
+	void UploadCurrentScreenShotOnGooglePlus()
 	{
 		SoomlaProfile.UploadCurrentScreenShot(this, Provider.GOOGLE, "Title Screen Shot", "Message it", "", null);
 	}
